@@ -31,7 +31,7 @@ public class MyGPGS : MonoBehaviour {
 
     public void showLeaderBoard()
     {
-        SA_Singleton<GooglePlayManager>.Instance.ShowLeaderBoardById("YOUR_LEADERBOARD_ID");
+        SA_Singleton<GooglePlayManager>.Instance.ShowLeaderBoardById("YOUR_SCORE_LEADERBOARD_ID");
     }//enda show leaderboard
 
     /// <summary>

@@ -37,6 +37,7 @@ public class NewTrailEffect : MonoBehaviour {
         }
 
         trans = transform;
+        trail = GetComponent<TrailRenderer>();
     }//enda awake
 
     // Update is called once per frame

@@ -11,5 +11,7 @@ public class ParallaxSystem : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		planoLonge.position = new Vector3 (planoLonge.position.x, camera.position.y * .8f, planoLonge.position.z);
+		planoPerto.position = new Vector3 (planoPerto.position.x, camera.position.y * .5f, planoPerto.position.z);
 	}
 }

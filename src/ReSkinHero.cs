@@ -24,7 +24,7 @@ public class ReSkinHero : MonoBehaviour {
 
 		// Only skin 23 switches on trail 2; other ids leave the trail unchanged.
 		if (id == 23) {
-			TrailEffect.instance.ActivaTrail (2);
+			NewTrailEffect.instance.ActivaTrail (2);
 		}
 	}
 
