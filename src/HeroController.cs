@@ -468,7 +468,6 @@ public class HeroController : MonoBehaviour {
 
         lastTap = 0;
 
-        GameController.instance.paused = false;
 
     }//emda activate rb
 

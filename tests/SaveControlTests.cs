@@ -1,9 +1,6 @@
 using UnityEngine;
 using Xunit;
 
-// The engine stand-in is one static world, so tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class SaveControlTests
 {
     // Fields are set before Awake, as a scene sets them.
