@@ -159,6 +159,16 @@ public class GameScene
         return w;
     }
 
+    /// <summary>
+    /// A touch that begins in the next frame: "L" / "R" in the lower left / lower right of the
+    /// screen, "T" in the top third.
+    /// </summary>
+    public static void Touch(string where)
+    {
+        float x = where == "L" ? .25f : where == "R" ? .75f : .5f;
+        Engine.Touch(Screen.width * x, Screen.height * (where == "T" ? .9f : .25f));
+    }
+
     public void Run(float seconds)
     {
         for (float t = FrameTime / 2; t < seconds; t += FrameTime) Step();

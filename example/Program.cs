@@ -15,9 +15,9 @@ foreach (string action in args)
     float seconds = .5f;
     switch (parts[0])
     {
-        case "L": Engine.Touch(Screen.width * .25f, Screen.height * .25f); break;
-        case "R": Engine.Touch(Screen.width * .75f, Screen.height * .25f); break;
-        case "T": Engine.Touch(Screen.width * .5f, Screen.height * .9f); break;
+        case "L":
+        case "R":
+        case "T": GameScene.Touch(parts[0]); break;
         case "G": Engine.PressKey(KeyCode.G); break;
         case "wait": seconds = float.Parse(parts[1], CultureInfo.InvariantCulture); break;
         default:

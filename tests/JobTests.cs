@@ -36,7 +36,7 @@ public class JobTests : Jogo
     {
         Load();
         AudioSource jump = SoundController.instance.GetComponent<AudioSource>();
-        Tap(Screen.width * .75f, Screen.height * .9f);
+        Tap("T");
         game.paused = true;
         R();
         game.paused = false;
@@ -98,7 +98,7 @@ public class JobTests : Jogo
         Assert.Equal(.26f, timer.timerImg.fillAmount, 2);
 
         scene.Run(1.6f);
-        Assert.True(hero.heroAc.GetCurrentAnimatorStateInfo(0).IsName("HeroDie"));
+        Assert.True(InState(hero.heroAc, "HeroDie"));
         Assert.Equal(0, game.numDeaths);
         scene.Run(.6f);
         Assert.Equal(1, game.numDeaths);
@@ -131,7 +131,7 @@ public class JobTests : Jogo
         Load();
         hero.cenouras = 4;
         Fall();
-        Assert.True(UiIs("DeathMenuOpen"));
+        Assert.True(InState(game.uiAnimator, "DeathMenuOpen"));
         Assert.Equal("2", game.txtPayCenouras.text);
         Assert.Equal("1", game.deathMenuScoreText.text);
         Assert.Null(GameObject.Find("CenourasBonus"));
@@ -207,17 +207,17 @@ public class JobTests : Jogo
         Load();
         R();
         game.PauseGame();
-        Assert.True(UiIs("MenuOpen"));
+        Assert.True(InState(game.uiAnimator, "MenuOpen"));
         Assert.Equal("1. 40", game.highScoreBox[0].text);
         Assert.Equal("5. 0", game.highScoreBox[4].text);
         scene.Run(2.5f);
-        Assert.False(hero.heroAc.GetCurrentAnimatorStateInfo(0).IsName("HeroDie"));
+        Assert.False(InState(hero.heroAc, "HeroDie"));
 
         game.UnpauseGame();
         scene.Run(1.4f);
-        Assert.False(hero.heroAc.GetCurrentAnimatorStateInfo(0).IsName("HeroDie"));
+        Assert.False(InState(hero.heroAc, "HeroDie"));
         scene.Run(.2f);
-        Assert.True(hero.heroAc.GetCurrentAnimatorStateInfo(0).IsName("HeroDie"));
+        Assert.True(InState(hero.heroAc, "HeroDie"));
     }
 
     [Fact]
@@ -251,7 +251,7 @@ public class JobTests : Jogo
         game.StartTimeAttack(2);
         scene.Run(1.1f);
         Assert.Equal("28", game.timeAttackLAbel.text);
-        Assert.True(UiIs("MenuOpen"));
+        Assert.True(InState(game.uiAnimator, "MenuOpen"));
     }
 
     [Fact]

@@ -28,27 +28,27 @@ public abstract class Jogo
     protected GameObject Plataforma(int z) { return scene.plataformas.plataformas[z]; }
 
     // A tap is read in one frame's Update and jumps in the next frame's FixedUpdate.
-    protected void Tap(float x, float y)
+    protected void Tap(string where)
     {
-        Engine.Touch(x, y);
+        GameScene.Touch(where);
         scene.Run(.04f);
     }
 
-    protected void L() { Tap(Screen.width * .25f, Screen.height * .25f); }
-    protected void R() { Tap(Screen.width * .75f, Screen.height * .25f); }
+    protected void L() { Tap("L"); }
+    protected void R() { Tap("R"); }
 
     // Lands on platform 0, then jumps for the left wall with platform 1 on the right: it falls.
     protected void Fall()
     {
         R();
         GameObject p = Plataforma(1);
-        p.transform.localPosition = new Vector3(2.85f, p.transform.localPosition.y, 0);
+        p.transform.localPosition = new Vector3(scene.plataformas.offsetHorizontalPlataforma, p.transform.localPosition.y, 0);
         p.GetComponent<Plataforma>().dir = 1;
         L();
         scene.Run(.1f);
     }
 
-    protected bool UiIs(string state) { return game.uiAnimator.GetCurrentAnimatorStateInfo(0).IsName(state); }
+    protected static bool InState(Animator animator, string state) { return animator.GetCurrentAnimatorStateInfo(0).IsName(state); }
 
     protected static string Log(Action action)
     {

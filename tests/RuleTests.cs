@@ -36,7 +36,7 @@ public class RuleTests : Jogo
         scene.Run(1);
         scene.Land(Plataforma(1));
         scene.Run(1.5f);
-        Assert.False(hero.heroAc.GetCurrentAnimatorStateInfo(0).IsName("HeroDie"));
+        Assert.False(InState(hero.heroAc, "HeroDie"));
     }
 
     [Fact]
