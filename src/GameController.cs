@@ -161,7 +161,7 @@ public class GameController : MonoBehaviour
 
 
             currentTime += Time.deltaTime;
-            timeAttackLAbel.text = (30-Mathf.Round(currentTime)).ToString();
+            timeAttackLAbel.text = (dur-Mathf.Round(currentTime/globalTimeScale)).ToString();
             yield return new WaitForEndOfFrame();
         }
         PauseGame();//Stop the timer and GameOver
@@ -349,7 +349,7 @@ public class GameController : MonoBehaviour
 
         if (HeroController.instance.currentPlataforma != null)
         {
-            HeroController.instance.currentPlataforma.isCounting = false;
+            HeroController.instance.currentPlataforma.StopThaTimer();
             HeroController.instance.currentPlataforma.StartTimer(1.5f);
         }
 
@@ -468,9 +468,9 @@ public class GameController : MonoBehaviour
 
         if (!hasShowedAd)
         {
-            hasShowedAd = true;
             if (Advertisement.IsReady("rewardedVideoZone"))
             {
+                hasShowedAd = true;
                 var options = new ShowOptions
                 {
                     pause = true,

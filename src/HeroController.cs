@@ -395,12 +395,12 @@ public class HeroController : MonoBehaviour {
     IEnumerator CatchCarrot(Transform cen)
     {
         float tempo = 0;
+        Vector3 tempPos = cen.position;
+        Vector3 finalPos = new Vector3(tempPos.x, tempPos.y + .4f, tempPos.z);
         while(tempo < 1)
         {
-            Vector3 tempPos = cen.position;
-            Vector3 finalPos = new Vector3(tempPos.x, tempPos.y + .4f, tempPos.z);
             tempo += 10 * Time.deltaTime;
-            cen.position = Vector3.Lerp(tempPos, finalPos, 1/tempo);
+            cen.position = Vector3.Lerp(tempPos, finalPos, tempo);
 
 
             yield return new WaitForEndOfFrame();

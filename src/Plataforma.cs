@@ -10,12 +10,13 @@ public class Plataforma : MonoBehaviour {
 
     public void StartTimer(float secs) {
         if (!isCounting) {
-            StartCoroutine (StartTimerFor (secs));
+            StartCoroutine ("StartTimerFor", secs);
         }
     }
 
     public void StopThaTimer() {
         StopCoroutine ("StartTimerFor");
+        isCounting = false;
         timerImg.fillAmount = 0;
     }
 

@@ -6,7 +6,8 @@ namespace UnityEngine.Advertisements
 {
     public static class Advertisement
     {
-        internal static bool initialized;
+        /// <summary>Stand-in only: a test may clear it, so that no video is ready.</summary>
+        public static bool initialized;
         /// <summary>Stand-in only: what the next shown video reports.</summary>
         public static ShowResult result = ShowResult.Finished;
 

@@ -148,14 +148,17 @@ namespace UnityEngine
         internal bool awoken, started;
 
         // Runs to the first yield at once, then a step each frame.
-        public void StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine) { StartCoroutine(routine, null); }
+
+        public void StartCoroutine(string methodName, object value) { StartCoroutine((IEnumerator)Engine.Call(this, methodName, value), methodName); }
+
+        void StartCoroutine(IEnumerator routine, string methodName)
         {
-            if (routine.MoveNext()) Engine.routines.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(this, routine));
+            if (routine.MoveNext()) Engine.routines.Add((this, routine, methodName));
         }
 
-        // As in Unity, this stops only coroutines started by that name; the scripts start theirs
-        // from an IEnumerator, so none stops here.
-        public void StopCoroutine(string methodName) { }
+        // As in Unity, this stops only coroutines started by that name.
+        public void StopCoroutine(string methodName) { Engine.routines.RemoveAll(r => r.owner == this && r.name == methodName); }
 
         public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0); }
 
@@ -173,7 +176,7 @@ namespace UnityEngine
         internal class Pending { public MonoBehaviour owner; public string method; public float due, rate; }
 
         internal static List<GameObject> objects = new List<GameObject>();
-        internal static List<KeyValuePair<MonoBehaviour, IEnumerator>> routines = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
+        internal static List<(MonoBehaviour owner, IEnumerator routine, string name)> routines = new List<(MonoBehaviour owner, IEnumerator routine, string name)>();
         internal static List<Pending> invokes = new List<Pending>();
         internal static List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
         internal static List<Touch> touches = new List<Touch>();
@@ -201,7 +204,8 @@ namespace UnityEngine
             Send(all, "Update");
             foreach (var r in routines.ToList())
             {
-                if (!r.Key || !r.Key.gameObject.activeInHierarchy || !r.Value.MoveNext()) routines.Remove(r);
+                // One stopped earlier in this frame is not resumed.
+                if (routines.Contains(r) && (!r.owner || !r.owner.gameObject.activeInHierarchy || !r.routine.MoveNext())) routines.Remove(r);
             }
             foreach (Pending p in invokes.ToList())
             {
@@ -248,10 +252,10 @@ namespace UnityEngine
         }
 
         // Unity calls its messages by name, private ones too.
-        internal static void Call(MonoBehaviour m, string method, params object[] args)
+        internal static object Call(MonoBehaviour m, string method, params object[] args)
         {
             MethodInfo f = m.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null) f.Invoke(m, BindingFlags.DoNotWrapExceptions, null, f.GetParameters().Length == 0 ? null : args, null);
+            return f == null ? null : f.Invoke(m, BindingFlags.DoNotWrapExceptions, null, f.GetParameters().Length == 0 ? null : args, null);
         }
 
         internal static void Wake(GameObject g)

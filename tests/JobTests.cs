@@ -93,6 +93,9 @@ public class JobTests : Jogo
         Load();
         R();
         Plataforma timer = hero.currentPlataforma;
+        scene.Run(1);
+        // Landing on it again starts its timer afresh.
+        scene.Land(Plataforma(0));
         scene.Run(.5f);
         Assert.Equal(14, hero.scoreMultiplier);
         Assert.Equal(.26f, timer.timerImg.fillAmount, 2);
@@ -164,6 +167,9 @@ public class JobTests : Jogo
     {
         Load();
         Fall();
+        Advertisement.initialized = false;
+        game.PlayRewardedVideo();
+        Advertisement.initialized = true;
         Advertisement.result = ShowResult.Skipped;
         game.PlayRewardedVideo();
         scene.Run(1.1f);
@@ -214,6 +220,10 @@ public class JobTests : Jogo
         Assert.False(InState(hero.heroAc, "HeroDie"));
 
         game.UnpauseGame();
+        scene.Run(1);
+        // Another pause partway through restarts it again, at 1.5 s.
+        game.PauseGame();
+        game.UnpauseGame();
         scene.Run(1.4f);
         Assert.False(InState(hero.heroAc, "HeroDie"));
         scene.Run(.2f);
@@ -247,10 +257,10 @@ public class JobTests : Jogo
         Load();
         game.StartTimeAttack(2);
         scene.Run(1);
-        Assert.Equal("29", game.timeAttackLAbel.text);
+        Assert.Equal("1", game.timeAttackLAbel.text);
         game.StartTimeAttack(2);
         scene.Run(1.1f);
-        Assert.Equal("28", game.timeAttackLAbel.text);
+        Assert.Equal("0", game.timeAttackLAbel.text);
         Assert.True(InState(game.uiAnimator, "MenuOpen"));
     }
 

@@ -29,13 +29,15 @@ public class RuleTests : Jogo
     }
 
     [Fact]
-    public void TimerOfAPlatformTheHeroLeftRunsOutWithoutExploding()
+    public void TimerOfAPlatformTheHeroLeftStopsWithoutExploding()
     {
         Load();
         R();
         scene.Run(1);
         scene.Land(Plataforma(1));
-        scene.Run(1.5f);
+        scene.Run(.5f);
+        Assert.Equal(0, Plataforma(0).GetComponent<Plataforma>().timerImg.fillAmount);
+        scene.Run(1);
         Assert.False(InState(hero.heroAc, "HeroDie"));
     }
 
