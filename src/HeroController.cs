@@ -286,10 +286,10 @@ public class HeroController : MonoBehaviour {
 
                     // Mathf.Round rounds halves to even. With multiplier 1, level 1 and streak 5
                     // this gives round(0.5)+1 = 1. With level 2 and streak 15 it gives 3+1 = 4.
-                    float x = Mathf.Round((scoreMultiplier + 1) * level * streak * .05f) + 1;
-                    score = score + x;                    
+                    float points = Mathf.Round((scoreMultiplier + 1) * level * streak * .05f) + 1;
+                    score = score + points;                    
 
-                    GameController.instance.ShowMessage("+" + x.ToString(), 1, 26);
+                    GameController.instance.ShowMessage("+" + points.ToString(), 1, 26);
                     scoreLabelAC.Play("incScore");
 
 
