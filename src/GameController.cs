@@ -330,8 +330,7 @@ public class GameController : MonoBehaviour
         paused = true;
         for (int i = 0; i < SaveControl.instance.numHighScores; i++)
         {
-            int p = i + 1;
-            highScoreBox[i].text = p + ". " + SaveControl.instance.listScores[i];
+            highScoreBox[i].text = (i + 1) + ". " + SaveControl.instance.listScores[i];
         }
 
 
